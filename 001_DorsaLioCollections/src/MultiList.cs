@@ -142,7 +142,7 @@ namespace DorsaLio.Collections
                 if (BSearch(_list[i], _comparers[i], obj, out backUpIndex))
                 {
                     _list[i].Insert(
-                        FindLastOf(_list[i], _comparers[i], backUpIndex), obj);
+                        FindLastOf(_list[i], _comparers[i], backUpIndex) + 1, obj);
                 }
                 else
                 {
@@ -672,7 +672,7 @@ namespace DorsaLio.Collections
         /// Compares an item with a key of another type, such as a product code. It returns less
         /// than 0, 0 or greater than 0 in the same order as the list's comparer.
         /// </summary>
-        public interface ITypeComparer<ComparisonType>
+        public interface ITypeComparer<ComparisonType> : IComparer<T>
         {
             int Compare(T t, ComparisonType ct);
         }
