@@ -40,6 +40,6 @@ namespace Test
         public int      Age     {   get {   return _age;    }   }
         public Profession Career    { get { return _career; } }
         public int          Sequence   { get   { return _sequence;  }  }
-        public bool     Equals( Person p )      { return Sequence == p.Sequence; }
+        public bool     Equals( Person p )      { return p != null && Sequence == p.Sequence; }
     }
 }

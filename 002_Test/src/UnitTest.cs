@@ -111,9 +111,8 @@ namespace Test
             p = _ml.Find<String>( PersonSortCriteria.Name, nameComparer,    "Tom" );                                                  // get the Tom instance using Find()
             Assert.AreEqual( tom, p );
             
-            // The age comparer is applied to the Name list here; Tom and Andy are both 56, so the
-            // assertion relies on which of them the search lands on.
-            found = _ml.TryFind<int>(            PersonSortCriteria.Name,   ageComparer,        56, out p );    
+            // Tom and Andy are both 56; Tom was added first, so the Age list holds him first.
+            found = _ml.TryFind<int>(            PersonSortCriteria.Age,    ageComparer,        56, out p );    
             Assert.IsTrue( found ); Assert.AreEqual( tom, p );
 
             p = _ml.Find<String>( PersonSortCriteria.Name, nameComparer,    "Tom" );                                                  // get the Tom instance using Find()
