@@ -657,7 +657,7 @@ namespace DorsaLio.Collections
             }
 
             // Turns the enum value into its integer, which is used directly as the list index.
-            int whichList = Convert.ToInt32(Enum.Parse(e.GetType(), e.ToString()));
+            int whichList = Convert.ToInt32(e);
 
             // Catches values that are too large for the list array, such as flag values or enums
             // whose values are spaced apart.
